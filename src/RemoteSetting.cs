@@ -1,0 +1,22 @@
+using GalvoTec.Helper;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class RemoteSetting : MonoBehaviour
+{
+  
+  void Start()
+  {
+    RemoteSettings.Updated += RemoteSettingsUpdated;
+  }
+
+  void RemoteSettingsUpdated()
+  {
+    GameData.BannerId = RemoteSettings.GetString("IDBannerAndroid", "ca-app-pub-0000000000000000/0000000001".ToString());
+    GameData.InterstitialId = RemoteSettings.GetString("IDInterAndroid", "ca-app-pub-0000000000000000/0000000002".ToString());
+    GameData.RewardId = RemoteSettings.GetString("IDRewardAndroid", "ca-app-pub-0000000000000000/0000000003".ToString());
+    GameData.CountTime = RemoteSettings.GetInt("CountTimeAndroid", 20);
+    GameData.IsShowFake = RemoteSettings.GetInt("ShowFake", 1) == 0 ? false : true;
+  }
+}
