@@ -65,11 +65,13 @@ public class MainMenuController : MonoBehaviour
     //Call by editor
     public void ShowSettingDialog()
     {
+        PopupController.Instance.ShowSetingDialog();
     }
 
     //Call by editor
     public void CloseSettingDialog()
     {
+        PopupController.Instance.CloseSetingDialog();
     }
 
     //Call by editor

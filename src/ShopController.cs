@@ -197,6 +197,7 @@ public class ShopController : MonoBehaviour {
             this.PostEvent(EventID.ShowTxtGem, GameData.CurrGem);
             switch (id) {
                 case 1:
+                    GameData.IsX2TimeLevel = true;
                     break;
                 case 2:
                     GameData.TimeLevelPlus += 20;

@@ -183,6 +183,7 @@ public class TimeController : MonoBehaviour {
             if (timeUnLimitHeart > (int)diffTime)
             {
                 timeUnLimitHeart -= (int)diffTime;
+                GameData.TimeUnlimitHeart = timeUnLimitHeart;
                 diffTime = 0;
                 Debug.LogError("timeUnLimitHeart: " + timeUnLimitHeart);
                 StartCoroutine(TimeCountDownUnLimitHeart());

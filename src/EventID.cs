@@ -1,0 +1,12 @@
+public enum EventID
+{
+    ShowTxtGem,
+    ShowTxtHeart,
+    ShowTxtHint,
+    CheckOverlabGO,
+    SttGoPlay,
+    SttGoPause,
+    SetSTTMagnet,
+    ShowPageHang,
+    Off_TheRing
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemKeo : MonoBehaviour
+{
+    public int idItem;
+}
