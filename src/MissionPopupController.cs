@@ -4,6 +4,8 @@ using ObserverPattern;
 public class MissionPopupController : MonoBehaviour
 {
     public void ClickBtnSetting() {
+        TimeGame.Instance.gameObject.SetActive(true);
+        AdsManager.Instance.HideBanner();
         PopupController.Instance.ShowSetingDialog();
 
         SoundsManager.PlaySound("sfx_button_click");

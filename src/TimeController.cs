@@ -90,7 +90,7 @@ public class TimeController : MonoBehaviour {
         while (GameData.CurrHeart < GameData.LimitLife) {
             while (timeHeart > 0) {
                 if (!Common.isActiveTimeCountDowtHeart) {
-                    break;
+                    yield break;
                 }
                 timeHeart--;
                 string minute = (timeHeart / 60).ToString("00");
@@ -169,6 +169,7 @@ public class TimeController : MonoBehaviour {
             yield return new WaitForSeconds(1);
         }
         GameData.IsUnlimitedLife = false;
+        Common.isActiveTimeCountDowtHeart = true;
         SetHeart();
         yield return null;
     }

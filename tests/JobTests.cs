@@ -203,8 +203,11 @@ public class JobTests
         Assert.Contains("[ad] banner hidden", printed);
         Assert.DoesNotContain("interstitial", printed);
 
-        game.Run("call GameManager.BackChooseLevel", "wait 1.5", "call MissionPopupController.ClickBtnSetting", "wait 1.5");
+        printed = game.Run("call GameManager.BackChooseLevel", "wait 1.5", "call MissionPopupController.ClickBtnSetting", "wait 1.5");
         Assert.True(game.Active("SetingDialog"));
+        Assert.Contains("[ad] banner hidden", printed);
+        game.Run("call PopupController.CloseSetingDialog", "wait 1.5");
+        Assert.True(game.Active("TimeGame"));
         game.Run("call GameManager.BackChooseLevel", "wait 1.5", "call MissionPopupController.ClickBtnMenu", "wait 1");
         Assert.True(game.Active("ChooseLevel"));
     }

@@ -19,14 +19,14 @@ public class RuleTests
     [Fact]
     public void UnlimitedLifeFromTheShopMakesPlayingFree()
     {
-        var game = new Game(savedData: Game.Saved("gem=50"));
-        game.Run("call MainMenuController.OpenChooseLevel", "call PopupController.ClickBtnHeart", "call ShopController.BuyHeart 3", "call ShopController.BuyHeart 5");
+        var game = new Game(savedData: Game.Saved("gem=50", "heart=4"));
+        game.Run("call MainMenuController.OpenChooseLevel", "call PopupController.ClickBtnHeart", "call ShopController.BuyHeart 3", "call ShopController.BuyHeart 5", "wait 1");
         Assert.Equal((0, 6), (GameData.CurrGem, GameData.LimitLife));
         Assert.True(GameData.IsUnlimitedLife);
         Assert.Equal("23 h", game.Text("HeartTimer"));
         game.Run("call ShopController.CloseShop", "wait 1", "call Level1.LoadLevel");
         Assert.True(game.Active("GamePlay"));
-        Assert.Equal(5, GameData.CurrHeart);
+        Assert.Equal(4, GameData.CurrHeart);
     }
 
     [Fact]
