@@ -9,7 +9,7 @@ public class GameData : MonoBehaviour
   public static GameData Instance;
 
   private static int _TimeUnlimitHeart;
-  private static int _TimeHear;
+  private static int _TimeHeart;
   private static bool _IsRestore;
   private static bool _IsPurchasedRemoveAds;
   private static bool _IsShowFake;
@@ -41,13 +41,13 @@ public class GameData : MonoBehaviour
     }
   }
 
-  public static int TimeHear
+  public static int TimeHeart
   {
-    get { return _TimeHear; }
+    get { return _TimeHeart; }
     set
     {
-      _TimeHear = value;
-      PlayerPrefs.SetInt("timeHeart", _TimeHear);
+      _TimeHeart = value;
+      PlayerPrefs.SetInt("timeHeart", _TimeHeart);
     }
   }
 
@@ -426,7 +426,7 @@ public class GameData : MonoBehaviour
 
   private void GetTimeHeart()
   {
-    _TimeHear = PlayerPrefs.GetInt("timeHeart", 300);
+    _TimeHeart = PlayerPrefs.GetInt("timeHeart", 300);
   }
 
   private void GetTimeUnlimitHeart()

@@ -20,7 +20,7 @@ public class TimeController : MonoBehaviour {
     }
 
     void OnEnable () {
-        timeHeart = GameData.TimeHear;
+        timeHeart = GameData.TimeHeart;
 
         Debug.LogError("timeHeart: " + timeHeart);
 
@@ -45,7 +45,7 @@ public class TimeController : MonoBehaviour {
     void OnDisable () {
         if (GameData.CurrHeart < GameData.LimitLife) {
             GameData.LastTime = GameData.LastTime = System.DateTime.Now.Ticks.ToString();
-            GameData.TimeHear = timeHeart;
+            GameData.TimeHeart = timeHeart;
             Debug.LogError("Check Last time");
         }
         if (GameData.IsUnlimitedLife) {
@@ -176,7 +176,7 @@ public class TimeController : MonoBehaviour {
     
 	public void SetUnLimitHeart()
     {
-        GameData.TimeHear = timeHeart;
+        GameData.TimeHeart = timeHeart;
         
         if (GameData.IsUnlimitedLife)
         {
@@ -202,7 +202,7 @@ public class TimeController : MonoBehaviour {
         if (GameData.CurrHeart < GameData.LimitLife)
         {
             GameData.LastTime = GameData.LastTime = System.DateTime.Now.Ticks.ToString();
-            GameData.TimeHear = timeHeart;
+            GameData.TimeHeart = timeHeart;
         }
         if (GameData.IsUnlimitedLife)
         {
