@@ -15,9 +15,9 @@ public class AdsManager : MonoBehaviour
     public void ShowAdsInterstitial()
     {
         if (GameData.IsPurchasedRemoveAds) return;
-        if ((DateTime.Now - DateTime.Parse(Common.PreivousTimeViewInterstitialAds)).TotalSeconds < GameData.CountTime) return;
+        if ((DateTime.Now - DateTime.Parse(Common.PreviousTimeViewInterstitialAds)).TotalSeconds < GameData.CountTime) return;
 
-        Common.PreivousTimeViewInterstitialAds = DateTime.Now.ToString();
+        Common.PreviousTimeViewInterstitialAds = DateTime.Now.ToString();
         Advertisement.Show(GameData.InterstitialId);
     }
 

@@ -17,9 +17,9 @@ public class Common
     public static int IDPageHint = 2;
 
     public static RewardType rw;
-    public static string PreivousTimeViewInterstitialAds;
+    public static string PreviousTimeViewInterstitialAds;
 
-    public static bool isActiveTimeCountDowtHeart = true;
+    public static bool isActiveTimeCountDownHeart = true;
     public static bool firstOpenGame = true;
     public static bool isFirstOpenGame;
     public static bool isFullLife;

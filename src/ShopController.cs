@@ -150,13 +150,13 @@ public class ShopController : MonoBehaviour {
                 case 5:
                     GameData.IsUnlimitedLife = true;
                     GameData.TimeUnlimitHeart += 24*3600;
-                    Common.isActiveTimeCountDowtHeart = false;
+                    Common.isActiveTimeCountDownHeart = false;
                     StartCoroutine(TimeController.Instance.TimeCountDownUnLimitHeart());
                     break;
                 case 6:
                     GameData.IsUnlimitedLife = true;
                     GameData.TimeUnlimitHeart += 7*24*3600;
-                    Common.isActiveTimeCountDowtHeart = false;
+                    Common.isActiveTimeCountDownHeart = false;
                     StartCoroutine(TimeController.Instance.TimeCountDownUnLimitHeart());
                     break;
             }

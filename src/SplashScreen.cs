@@ -27,7 +27,7 @@ public class SplashScreen : MonoBehaviour
         if (!Common.isFirstOpenGame)
         {
             Common.isFirstOpenGame = true;
-            Common.PreivousTimeViewInterstitialAds = System.DateTime.Now.ToString();
+            Common.PreviousTimeViewInterstitialAds = System.DateTime.Now.ToString();
         }
         StartCoroutine(DisableFlashAfterTime());
     }

@@ -89,7 +89,7 @@ public class TimeController : MonoBehaviour {
     private IEnumerator TimeCountDownHeart () {
         while (GameData.CurrHeart < GameData.LimitLife) {
             while (timeHeart > 0) {
-                if (!Common.isActiveTimeCountDowtHeart) {
+                if (!Common.isActiveTimeCountDownHeart) {
                     yield break;
                 }
                 timeHeart--;
@@ -169,7 +169,7 @@ public class TimeController : MonoBehaviour {
             yield return new WaitForSeconds(1);
         }
         GameData.IsUnlimitedLife = false;
-        Common.isActiveTimeCountDowtHeart = true;
+        Common.isActiveTimeCountDownHeart = true;
         SetHeart();
         yield return null;
     }

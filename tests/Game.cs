@@ -25,7 +25,7 @@ public class Game
         EngineHost.Reset();
         // Common's flags as a new process holds them (its initializer runs once a process)
         foreach (var flag in typeof(Common).GetFields().Where(f => f.FieldType == typeof(bool)))
-            flag.SetValue(null, flag.Name == "firstOpenGame" || flag.Name == "isActiveTimeCountDowtHeart");
+            flag.SetValue(null, flag.Name == "firstOpenGame" || flag.Name == "isActiveTimeCountDownHeart");
         Common.CurrentLevelClickToPlay = 0;
         Console.SetOut(output);
         host = new Host();

@@ -82,12 +82,12 @@ public class RuleTests
         string[] twice = { "call GameManager.BackChooseLevel", "call MissionPopupController.ClickBtnContinue", "call GameManager.BackChooseLevel", "call MissionPopupController.ClickBtnContinue" };
         var game = new Game();
         game.Play(1);
-        Common.PreivousTimeViewInterstitialAds = DateTime.Now.AddSeconds(-21).ToString();
+        Common.PreviousTimeViewInterstitialAds = DateTime.Now.AddSeconds(-21).ToString();
         Assert.Single(Regex.Matches(game.Run(twice), "interstitial"));
 
         game = new Game(savedData: Game.Saved("isPurchasedRemoveAds=1"));
         game.Play(1);
-        Common.PreivousTimeViewInterstitialAds = DateTime.Now.AddSeconds(-21).ToString();
+        Common.PreviousTimeViewInterstitialAds = DateTime.Now.AddSeconds(-21).ToString();
         var printed = game.Run(twice);
         Assert.DoesNotContain("interstitial", printed);
         Assert.DoesNotContain("banner ca-app-pub", printed);
