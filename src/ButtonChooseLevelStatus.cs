@@ -13,7 +13,7 @@ public class ButtonChooseLevelStatus : MonoBehaviour
     public List<GameObject> lstGoImgStarLevel;
 
     bool unLockLevel;
-    int startLevel;
+    int starLevel;
     // Use this for initialization
     void Start()
     {
@@ -22,10 +22,10 @@ public class ButtonChooseLevelStatus : MonoBehaviour
             return;
         }
         GetDataLevel();
-        CheckStatusLevel(unLockLevel, startLevel);
+        CheckStatusLevel(unLockLevel, starLevel);
     }
 
-    void CheckStatusLevel(bool bUnLockLevel, int iStartLevel)
+    void CheckStatusLevel(bool bUnLockLevel, int iStarLevel)
     {
         txtLevel.text = level.ToString();
         if (bUnLockLevel)
@@ -36,7 +36,7 @@ public class ButtonChooseLevelStatus : MonoBehaviour
         {        
             imgBtnChooseLevel.sprite = spriLevelLock;
         }
-        for (int i = 0; i < iStartLevel; i++)
+        for (int i = 0; i < iStarLevel; i++)
         {
             lstGoImgStarLevel[i].SetActive(true);
         }
@@ -45,7 +45,7 @@ public class ButtonChooseLevelStatus : MonoBehaviour
     void GetDataLevel()
     {
         unLockLevel = GameData.Instance.GetStateLevel(level);
-        startLevel = GameData.Instance.GetStarLevel(level);
+        starLevel = GameData.Instance.GetStarLevel(level);
     }
 
     //Call by Editor

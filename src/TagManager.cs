@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TagManager : MonoBehaviour
 {
-    public static string tIteamKeo="itemKeo";
+    public static string tItemKeo="itemKeo";
     public static string tVongXoay="vongxoay";
     public static string tBtnXoay="btnXoay";
 	public const string tPage="Page";

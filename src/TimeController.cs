@@ -63,7 +63,7 @@ public class TimeController : MonoBehaviour {
         return diffSec;
     }
 
-    private IEnumerator TimeCountDown (int time, Action FundFinish) {
+    private IEnumerator TimeCountDown (int time, Action onFinish) {
         while (time > 0) {
             yield return new WaitForSeconds(1);
             time--;
@@ -82,7 +82,7 @@ public class TimeController : MonoBehaviour {
             }
         }
 
-        FundFinish();
+        onFinish();
         yield return null;
     }
 

@@ -13,11 +13,11 @@ public class TimeTemp : MonoBehaviour {
     }
 
     void Update() {
-        TimeCountDonw();
+        TimeCountDown();
 
     }
 
-    void TimeCountDonw() {
+    void TimeCountDown() {
         if (GameData.CurrHeart < GameData.LimitLife) {
             timeRema -= Time.deltaTime;
             string minute = (((int)timeRema) / 60).ToString("00");

@@ -171,16 +171,16 @@ public class UIElementDragger : MonoBehaviour {
     }
 
     private void SetStatusItemUI(GameObject itemUI) {
-        var itemUI2 = itemUI.GetComponent<ItemUIKeo>();
-        if (itemUI2 == null) {
+        var itemUIKeo = itemUI.GetComponent<ItemUIKeo>();
+        if (itemUIKeo == null) {
             return;
         }
-        itemUI2.itemCount -= 1;
-        int count = itemUI2.itemCount;
+        itemUIKeo.itemCount -= 1;
+        int count = itemUIKeo.itemCount;
         if (count <= 0) {
             itemUI.SetActive(false);
         } else {
-            itemUI2.ShowItemCount();
+            itemUIKeo.ShowItemCount();
         }
     }
 
