@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 
 public class ShopController : MonoBehaviour {
 
-    [SerializeField] private UnityEngine.CanvasGroup cvG;
+    [SerializeField] private CanvasGroup cvG;
     [SerializeField] private RectTransform rec;
     [SerializeField] private Text textTotalGem;
     [SerializeField] private Button[] arrBtnBuyTime;

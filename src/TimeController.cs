@@ -44,7 +44,7 @@ public class TimeController : MonoBehaviour {
 
     void OnDisable () {
         if (GameData.CurrHeart < GameData.LimitLife) {
-            GameData.LastTime = GameData.LastTime = System.DateTime.Now.Ticks.ToString();
+            GameData.LastTime = System.DateTime.Now.Ticks.ToString();
             GameData.TimeHeart = timeHeart;
             Debug.LogError("Check Last time");
         }
@@ -201,7 +201,7 @@ public class TimeController : MonoBehaviour {
     {
         if (GameData.CurrHeart < GameData.LimitLife)
         {
-            GameData.LastTime = GameData.LastTime = System.DateTime.Now.Ticks.ToString();
+            GameData.LastTime = System.DateTime.Now.Ticks.ToString();
             GameData.TimeHeart = timeHeart;
         }
         if (GameData.IsUnlimitedLife)
