@@ -426,7 +426,7 @@ public class GameData : MonoBehaviour
 
   private void GetTimeHeart()
   {
-    _TimeHeart = PlayerPrefs.GetInt("timeHeart", 300);
+    _TimeHeart = PlayerPrefs.GetInt("timeHeart", Common.timeCountDownLife);
   }
 
   private void GetTimeUnlimitHeart()

@@ -98,7 +98,7 @@ public class TimeController : MonoBehaviour {
                 txtTimeHeart.text = minute + ":" + second;
                 yield return new WaitForSeconds(1);
             }
-            timeHeart = 300;
+            timeHeart = Common.timeCountDownLife;
             GameData.CurrHeart += 1;
         }
         yield return null;
@@ -111,7 +111,7 @@ public class TimeController : MonoBehaviour {
             int heartPlus = 0;
             if ((int)diffTime >= timeHeart)
             {
-                heartPlus = (((int)diffTime - timeHeart) / 300) + 1;
+                heartPlus = (((int)diffTime - timeHeart) / Common.timeCountDownLife) + 1;
             }
             Debug.LogError("hearPlus: " + heartPlus);
 
@@ -131,7 +131,7 @@ public class TimeController : MonoBehaviour {
                 GameData.CurrHeart += heartPlus;
                 if ((int)diffTime >= timeHeart)
                 {
-                    timeHeart = 300 - (((int)diffTime - timeHeart) % 300);
+                    timeHeart = Common.timeCountDownLife - (((int)diffTime - timeHeart) % Common.timeCountDownLife);
                 }
                 else
                 {
