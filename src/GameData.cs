@@ -282,7 +282,6 @@ public class GameData : MonoBehaviour
     {
       Debug.Log("first");
       IsFirstOpenGame = true;
-      PlayerPrefs.SetInt("isFirstOpenGame", 1);
       LimitLife = 5;
       CurrGem = 20;
       CurrHeart = 5;

@@ -106,7 +106,6 @@ public class PopupController : MonoBehaviour
         BuyHintDialog.SetActive(false);
         BuyHeartDialog.SetActive(false);
         TimeDialog.SetActive(false);
-        TimeDialog.SetActive(false);
         TutorialDialog.SetActive(false);
     }
     public void SetDefaultPopup()
